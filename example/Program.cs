@@ -66,6 +66,8 @@ public static class Program
 				body.isKinematic = true;
 				body.useGravity = false;
 				ski.AddComponent<ParticleSystem> ();
+				ski.AddComponent<Collider> ().size = new Vector3 (1, 2, 4);
+				ski.AddComponent<SkiScript> ();
 			}
 			new GameObject ("Direct Emitter").AddComponent<ParticleSystem> ();
 			var camera = new GameObject ("Main Camera");
@@ -81,8 +83,11 @@ public static class Program
 				spawner.obstacles [i] = new GameObject ("Obstacle " + i);
 				Application.objects.Remove (spawner.obstacles [i]); // a prefab: kept out of the level
 				spawner.obstacles [i].AddComponent<MoveScript> ();
+				spawner.obstacles [i].AddComponent<Collider> ().size = new Vector3 (2, 6, 2);
 			}
 			spawner.obstacles [3].transform.localScale = new Vector3 (6, 6, 6);
+			spawner.obstacles [3].GetComponent<Collider> ().size = new Vector3 (1, 2, 1);
+			spawner.obstacles [3].tag = "Large";
 			foreach (var sound in new[] { "Small Crash", "Small Crash 2", "Large Crash", "Large Crash 2" })
 				new GameObject (sound).AddComponent<AudioSource> ();
 			break;

@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine, not Unity: just the members that the game's scripts,
 // the example and the tests call, and a small frame loop that a host drives (Application.Frame).
-// No renderer, no physics, no sound: draws and sounds are recorded.
+// No renderer, no physics beyond box overlaps for OnTriggerEnter, no sound: draws and sounds are recorded.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -123,6 +123,7 @@ namespace UnityEngine
 		public static bool hasQuit;
 		static string pending;
 		static List<GameObject> destroyed = new List<GameObject> ();
+		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)> ();
 
 		public static void LoadLevel (string name) { pending = name; }
 		public static void LoadLevel (int index) { pending = levels [index]; }
@@ -133,6 +134,7 @@ namespace UnityEngine
 		{
 			if (pending != null) {
 				objects.Clear ();
+				contacts.Clear ();
 				loadedLevel = Array.IndexOf (levels, pending);
 				pending = null;
 				build (levels [loadedLevel]);
@@ -143,6 +145,7 @@ namespace UnityEngine
 			}
 			foreach (var b in Behaviours ().Where (b => b.started))
 				b.Send ("Update");
+			Touch ();
 			GUI.drawn.Clear ();
 			foreach (var b in Behaviours ())
 				b.Send ("OnGUI");
@@ -155,6 +158,21 @@ namespace UnityEngine
 		{
 			return objects.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
 		}
+
+		// OnTriggerEnter once per contact: a collider on an object with a Rigidbody starts to overlap another.
+		static void Touch ()
+		{
+			var colliders = objects.SelectMany (o => o.components.OfType<Collider> ()).ToList ();
+			var now = new HashSet<(Collider, Collider)> ();
+			foreach (var a in colliders.Where (c => c.rigidbody != null))
+				foreach (var b in colliders.Where (c => c != a && a.Overlaps (c) && !now.Contains ((c, a))))
+					now.Add ((a, b));
+			foreach (var (a, b) in now.Where (p => !contacts.Contains (p) && !contacts.Contains ((p.Item2, p.Item1)))) {
+				a.gameObject.Send ("OnTriggerEnter", b);
+				b.gameObject.Send ("OnTriggerEnter", a);
+			}
+			contacts = now;
+		}
 	}
 
 	public class Object
@@ -166,7 +184,7 @@ namespace UnityEngine
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
 			var source = (GameObject)original;
-			var copy = new GameObject (source.name);
+			var copy = new GameObject (source.name) { tag = source.tag };
 			copy.components = source.components.Select (c => c.CopyTo (copy)).ToList ();
 			copy.transform = copy.GetComponent<Transform> ();
 			copy.transform.position = position;
@@ -179,6 +197,7 @@ namespace UnityEngine
 	{
 		public List<Component> components = new List<Component> ();
 		public Transform transform;
+		public string tag = "Untagged";
 
 		public GameObject (string name)
 		{
@@ -198,6 +217,12 @@ namespace UnityEngine
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem> (); } }
 
 		public static GameObject Find (string name) { return Application.objects.Find (o => o.name == name); }
+
+		internal void Send (string message, params object[] args)
+		{
+			foreach (var b in components.OfType<MonoBehaviour> ().ToList ())
+				b.Send (message, args);
+		}
 	}
 
 	public class Component : Object
@@ -277,6 +302,19 @@ namespace UnityEngine
 		public bool useGravity = true, isKinematic;
 		public Vector3 velocity;
 		public void AddForceAtPosition (Vector3 force, Vector3 position, ForceMode mode) { velocity = velocity + force; }
+	}
+
+	public class Collider : Component
+	{
+		public Vector3 size = new Vector3 (1, 1, 1);
+
+		internal bool Overlaps (Collider other)
+		{
+			Vector3 d = transform.position - other.transform.position, a = Extent (), b = other.Extent ();
+			return Math.Abs (d.x) * 2 < a.x + b.x && Math.Abs (d.y) * 2 < a.y + b.y && Math.Abs (d.z) * 2 < a.z + b.z;
+		}
+
+		Vector3 Extent () { return new Vector3 (size.x * transform.localScale.x, size.y * transform.localScale.y, size.z * transform.localScale.z); }
 	}
 
 	public class Renderer : Component

@@ -250,3 +250,40 @@ public class GameTests
 		Assert.True (Application.hasQuit);
 	}
 }
+
+public class HitTests
+{
+	static void Hit (int obstacle, float x, int times = 1)
+	{
+		var prefab = GameObject.Find ("Spawner").GetComponent<SmallObjectSpawner> ().obstacles [obstacle];
+		for (int i = 0; i < times; i++)
+			Object.Instantiate (prefab, new Vector3 (x, -2, 5), Quaternion.identity);
+		for (int i = 0; i < 4; i++) // in contact for three frames, hit once
+			Application.Frame ();
+	}
+
+	[Fact]
+	public void ObstaclesHitTheLegsCrashAndShakeTheCamera ()
+	{
+		Program.Begin (0, "Prototype");
+		Application.Frame ();
+		AudioSource.played.Clear ();
+		Vector3 origin = Camera.main.transform.position;
+		Hit (0, -1);
+		Assert.Equal (90, PlayerManager.leftHP);
+		Assert.Equal (100, PlayerManager.rightHP);
+		Assert.Contains (AudioSource.played.Single (), new[] { "Small Crash", "Small Crash 2" });
+		Assert.NotEqual (origin, Camera.main.transform.position);
+		for (int i = 0; i < 20; i++)
+			Application.Frame ();
+		Vector3 d = Camera.main.transform.position - origin;
+		Assert.True (d.x * d.x + d.y * d.y + d.z * d.z < 0.01f);
+		Hit (3, -3);
+		Assert.Equal (70, PlayerManager.leftHP);
+		Assert.Equal (80, PlayerManager.rightHP);
+		Assert.Contains (AudioSource.played.Last (), new[] { "Large Crash", "Large Crash 2" });
+		Hit (1, -1, 7);
+		Assert.True (PlayerManager.isGameOver);
+		Assert.Equal ("rightWins againButtonOn menuButtonOff", string.Join (" ", GUI.drawn));
+	}
+}
