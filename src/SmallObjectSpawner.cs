@@ -31,13 +31,16 @@ public class SmallObjectSpawner : MonoBehaviour
 		if (PlayerManager.isGameOver == false) {
 						if (timeSinceLastSpawn <= 0.0f) {
 								timeSinceLastSpawn = spawnTimer;
+								numberOfWavesPassed++;
 								for (int i = 0; i < numberOfObjectsPerSpawn; i++) {
 										SpawnObject ();
 								}
 						}
 			
-						if (numberOfWavesPassed >= moreObjectsIn)
+						if (numberOfWavesPassed >= moreObjectsIn) {
 								numberOfObjectsPerSpawn += 1;
+								numberOfWavesPassed = 0;
+						}
 
 
 						timeSinceLastSpawn -= Time.deltaTime;

@@ -200,8 +200,14 @@ public class GameTests
 		Assert.Equal (10, Obstacles ().Length);
 		Assert.All (Obstacles (), o => Assert.InRange (o.transform.position.x, -300, 300));
 		Assert.All (Obstacles (), o => Assert.Equal (350, o.transform.position.z));
-		Run (120);
-		Assert.True (Obstacles ().Length >= 40);
+		var waves = new System.Collections.Generic.List<int> ();
+		for (int frame = 0; frame < 340; frame++) {
+			Run (1);
+			int spawned = Obstacles ().Count (o => o.transform.position.z == 350);
+			if (spawned > 0)
+				waves.Add (spawned);
+		}
+		Assert.Equal (new[] { 10, 10, 10, 10, 10, 11, 11, 11, 11, 11, 12 }, waves);
 		Assert.Contains (Obstacles (), o => o.name == "Obstacle 3" && o.transform.localScale.x < 6);
 		Assert.All (Obstacles (), o => Assert.True (o.transform.localScale.x > 0));
 		Run (120, "A", "L");
