@@ -117,8 +117,9 @@ public static class Program
 			}
 			for (int i = int.Parse (step [0]); i > 0 && !Application.hasQuit; i--) {
 				Application.Frame ();
-				if (string.Join (" ", GUI.drawn) != screen)
-					Console.WriteLine ("screen " + (screen = string.Join (" ", GUI.drawn)));
+				var drawn = string.Join (" ", GUI.drawn);
+				if (drawn != screen)
+					Console.WriteLine ("screen " + (screen = drawn));
 				foreach (var sound in AudioSource.played)
 					Console.WriteLine ("sound " + sound);
 				foreach (var said in Debug.lines.Where (l => l != log))

@@ -167,7 +167,7 @@ namespace UnityEngine
 			foreach (var a in colliders.Where (c => c.rigidbody != null))
 				foreach (var b in colliders.Where (c => c != a && a.Overlaps (c) && !now.Contains ((c, a))))
 					now.Add ((a, b));
-			foreach (var (a, b) in now.Where (p => !contacts.Contains (p) && !contacts.Contains ((p.Item2, p.Item1)))) {
+			foreach (var (a, b) in now.Where (p => !contacts.Contains (p))) {
 				a.gameObject.Send ("OnTriggerEnter", b);
 				b.gameObject.Send ("OnTriggerEnter", a);
 			}
