@@ -16,7 +16,7 @@ public class MoveScript : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		Vector3 newDownPos = new Vector3(transform.position.x - (PlayerManager.playersDirection), startingY, transform.position.z - (PlayerManager.playersSpeed * Time.deltaTime * 10));
+		Vector3 newDownPos = new Vector3(transform.position.x - (PlayerManager.playersDirection * Time.deltaTime * 60), startingY, transform.position.z - (PlayerManager.playersSpeed * Time.deltaTime * 10));
 		transform.position = newDownPos;
 		if (this.gameObject.transform.position.z < -15) {
 						Destroy (this.gameObject);

@@ -186,7 +186,7 @@ public class GameTests
 		Vector3 before = rock.position;
 		Run (1, "A");
 		Assert.Equal (before.z - PlayerManager.playersSpeed * 10 / 30, rock.position.z, 3);
-		Assert.Equal (before.x - PlayerManager.playersDirection, rock.position.x, 3);
+		Assert.Equal (before.x - PlayerManager.playersDirection * 60 / 30, rock.position.x, 3);
 		rock.position = new Vector3 (0, -2, -14);
 		Run (1);
 		Assert.DoesNotContain (rock.gameObject, Application.objects);
