@@ -51,14 +51,14 @@ public class SmallObjectSpawner : MonoBehaviour
 	{
 		float x = (Random.Range (spawnLimits.x, spawnLimits.y));
 		int objectType = Random.Range(0, obstacles.Length);
-		GameObject spaceObjects = Instantiate (obstacles [objectType],
+		GameObject obstacle = Instantiate (obstacles [objectType],
 		                                       new Vector3 (x, -2, backEnd), 
 		                                       new Quaternion(Random.Range(0.0f, 360f), 
 								Random.Range(0.0f, 360f),
 								Quaternion.identity.z,
 								Quaternion.identity.w)) as GameObject;
 		if (objectType == 3) {
-			spaceObjects.transform.localScale -= 
+			obstacle.transform.localScale -= 
 				new Vector3(
 					Random.Range(0.0f, 4f),
 					Random.Range(0.0f, 4f),
