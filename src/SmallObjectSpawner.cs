@@ -19,7 +19,7 @@ public class SmallObjectSpawner : MonoBehaviour
 	{
 		timeSinceLastSpawn = spawnTimer;
 
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < numberOfObjectsPerSpawn; i++) {
 						SpawnObject ();
 		
 		}
