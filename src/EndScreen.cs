@@ -55,7 +55,7 @@ public class EndScreen : MonoBehaviour {
 		}
 	}
 
-	public void theMapMenu ()
+	public void drawButtons ()
 	{
 		switch (selection) {
 		case 0:
@@ -73,15 +73,15 @@ public class EndScreen : MonoBehaviour {
 		switch (winner) {
 		case "left":
 			GUI.Box (new Rect (0, 0, Screen.width, Screen.height), leftWins);
-			theMapMenu ();
+			drawButtons ();
 			break;
 		case "right":
 			GUI.Box (new Rect (0, 0, Screen.width, Screen.height), rightWins);
-			theMapMenu ();
+			drawButtons ();
 			break;
 		case "tie":
 			GUI.Box (new Rect (0, 0, Screen.width, Screen.height), tie);
-			theMapMenu ();
+			drawButtons ();
 			break;
 		}
 	}

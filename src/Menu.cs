@@ -165,7 +165,7 @@ public class Menu : MonoBehaviour {
 			}
 	}
 	
-	public void theMapMenu()
+	public void drawButtons()
 	{
 		
 		switch (selection) {
@@ -195,7 +195,7 @@ public class Menu : MonoBehaviour {
 		case 0:
 			GUI.Box(new Rect(0, 0, Screen.width, Screen.height), bg);
 			
-			theMapMenu();
+			drawButtons();
 			
 			break;
 			
